@@ -1,0 +1,1 @@
+<%@ Application Inherits="CustomForm.MvcApplication" Language="C#" %>
