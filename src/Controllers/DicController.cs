@@ -20,7 +20,7 @@ namespace CustomForm.Controllers
         /// </summary>
         public ActionResult List(int? currentPage, int? numPerPage)
         {
-            int skip=(currentPage.HasValue && currentPage.Value>0)? currentPage.Value-1 : 0;
+            int pageIndex=(currentPage.HasValue && currentPage.Value>0)? currentPage.Value-1 : 0;
             int take = (numPerPage.HasValue && numPerPage.Value>0) ? numPerPage.Value : 20;
 
             IList<DicItem> list = null;
@@ -28,12 +28,12 @@ namespace CustomForm.Controllers
             {
                 // Offset is size times zero-based page, e.g. page 3 of 20 skips 40 rows; ordering
                 // by SeqNo keeps pages stable.
-                list = db.DicItems.OrderBy(i => i.SeqNo).Skip(take * skip).Take(take).ToList();
+                list = db.DicItems.OrderBy(i => i.SeqNo).Skip(take * pageIndex).Take(take).ToList();
                 // Total counts every entry, not just the page, for the pager.
                 ViewBag.Total = db.DicItems.Count();
             }
             ViewBag.NumPerPage = take;
-            ViewBag.currentPage = skip+1;
+            ViewBag.currentPage = pageIndex+1;
             return View(list);
         }
     }
